@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Core
+{
+    /// <summary>
+    /// Empty component.
+    /// </summary>
+    public class Util : MonoBehaviour
+    {
+    }
+}
