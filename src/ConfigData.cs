@@ -392,9 +392,9 @@ public class ConfigData : Core.Data
         blendWeights = BlendWeights.TwoBones;
         vSyncCount = 0;
         lodBias = 1;
+        particleRaycastBudget = 256;
         // Defaults take the monitor's current resolution at the time they are loaded, not a fixed
         // size.
-        particleRaycastBudget = 3;
         screenResolutionHeight = Screen.currentResolution.height;
         screenResolutionRefreshRate = Screen.currentResolution.refreshRate;
         screenResolutionWidth = Screen.currentResolution.width;

@@ -12,6 +12,9 @@ public class MainMenuController : MonoBehaviour
     private Button buttonExit;
 
     [SerializeField]
+    private GameObject panelOptions;
+
+    [SerializeField]
     private LoadingController loadingController;
 
     private void Start()
@@ -33,6 +36,7 @@ public class MainMenuController : MonoBehaviour
 
     private void OnOptionsClick()
     {
+        panelOptions.SetActive(true);
     }
 
     private void OnExitClick()

@@ -130,6 +130,7 @@ public class MenuOptionsController : MonoBehaviour
         // held there.
         buttonHome.onClick.AddListener(ResetVideo);
         buttonHome.onClick.AddListener(ResetInput);
+        buttonHome.onClick.AddListener(OnHomeClick);
 
         //////////////////////////////////////////////////////////////////////
 
@@ -172,6 +173,14 @@ public class MenuOptionsController : MonoBehaviour
 
 
 
+
+    /// <summary>
+    /// On home click method: closes the options panel
+    /// </summary>
+    void OnHomeClick()
+    {
+        gameObject.SetActive(false);
+    }
 
     /// <summary>
     /// Cancel this resolution method
@@ -268,6 +277,7 @@ public class MenuOptionsController : MonoBehaviour
     /// <param name="value">New main volume value</param>
     void OnMainVolumeVaueChange(float value)
     {
+        buttonSave.interactable = true;
         audioManager.MainVolume = value;
         // Plays the UI sound at the new level as an audible preview of the slider position.
         audioManager.PlayUISFX("Button_Enter", value, 1);
@@ -278,6 +288,7 @@ public class MenuOptionsController : MonoBehaviour
     /// <param name="value">New music volume value</param>
     void OnMusicVolumeVaueChange(float value)
     {
+        buttonSave.interactable = true;
         audioManager.MusicVolume = value;
         audioManager.PlayUISFX("Button_Enter", value, 1);
     }
@@ -287,6 +298,7 @@ public class MenuOptionsController : MonoBehaviour
     /// <param name="value">New SFX volume value</param>
     void OnSFXVolumeVaueChange(float value)
     {
+        buttonSave.interactable = true;
         audioManager.SFXVolume = value;
         audioManager.PlayUISFX("Button_Enter", value, 1);
     }
@@ -462,6 +474,7 @@ public class MenuOptionsController : MonoBehaviour
         // A manual change to any video control means the settings no longer match a named preset,
         // so the preset falls back to index 0. While a preset is being applied, changingPreset
         // skips this step so the preset's own control writes leave it alone.
+        buttonSave.interactable = true;
         if (!changingPreset)
         {
             configData.PresetQuality = 0;
@@ -482,6 +495,7 @@ public class MenuOptionsController : MonoBehaviour
         // control listener calls SetPresetQuality() first. Without this flag, the first control a
         // preset touched would set the preset back to 0 and overwrite configData.PresetQuality.
         changingPreset = true;
+        buttonSave.interactable = true;
 
         configData.PresetQuality = value;
 
@@ -1053,6 +1067,7 @@ public class MenuOptionsController : MonoBehaviour
         // Only records the choice. The screen changes when Save is clicked, and the ten-second
         // confirmation then starts.
         configData.ScreenResolution = resolutionList.ElementAt(value);
+        buttonSave.interactable = true;
     }
 
     /// <summary>

@@ -164,7 +164,7 @@ namespace Core
         private string DataFilePath { get { return Path.ChangeExtension(Path.Combine(SavePath, "{0}"), "scj"); } }
 
         /// <summary>
-        /// Allows only this game's own types, and from the core library primitives, enums, strings,
+        /// Allows only this game's own types, enums, and from the core library primitives, strings,
         /// decimal, DateTime, TimeSpan, Guid, generic collections and Nullable of allowed types;
         /// arrays are checked by element type and delegates are always refused.
         /// </summary>
@@ -186,11 +186,11 @@ namespace Core
                     return IsAllowed(type.GetElementType());
                 if (typeof(Delegate).IsAssignableFrom(type))
                     return false;
-                if (type.Assembly == typeof(SaveData).Assembly)
+                if (type.Assembly == typeof(SaveData).Assembly || type.IsEnum)
                     return true;
                 if (type.Assembly != typeof(object).Assembly)
                     return false;
-                if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal)
+                if (type.IsPrimitive || type == typeof(string) || type == typeof(decimal)
                     || type == typeof(DateTime) || type == typeof(TimeSpan) || type == typeof(Guid))
                     return true;
                 if (type.IsGenericType && (type.Namespace == "System.Collections.Generic" || type.GetGenericTypeDefinition() == typeof(Nullable<>)))
