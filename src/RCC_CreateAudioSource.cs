@@ -65,6 +65,10 @@ public class RCC_CreateAudioSource : MonoBehaviour {
 
     public static void NewHighPassFilter(AudioSource source, float freq, int level) {
 
+        AudioHighPassFilter highFilter = source.gameObject.AddComponent<AudioHighPassFilter>();
+        highFilter.cutoffFrequency = freq;
+        highFilter.highpassResonanceQ = level;
+
     }
 
 }
