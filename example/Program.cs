@@ -161,6 +161,9 @@ public static class Program
 			return "[" + string.Join(", ", ((IEnumerable)value).Cast<object>().Select(Format)) + "]";
 		if (value is Dropdown.OptionData)
 			return ((Dropdown.OptionData)value).text;
+		// The game's own records, such as a saved item, show their properties.
+		if (value != null && value.GetType().Assembly == typeof(AutoSave).Assembly && value.GetType().GetMethod("ToString").DeclaringType == typeof(object))
+			return "{" + string.Join(", ", value.GetType().GetProperties().Select(p => p.Name + "=" + Format(p.GetValue(value)))) + "}";
 		return value == null ? "null" : value.ToString();
 	}
 }

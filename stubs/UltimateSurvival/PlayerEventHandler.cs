@@ -21,5 +21,7 @@ namespace UltimateSurvival
 		public T Get() { return m_Value; }
 
 		public void Set(T value) { m_Value = value; }
+
+		public override string ToString() { return m_Value.ToString(); }
 	}
 }
