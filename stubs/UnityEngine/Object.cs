@@ -38,8 +38,6 @@ namespace UnityEngine
 
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
-		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-
 		/// <summary>
 		/// The object goes at the end of the frame in which t seconds of game time have passed.
 		/// </summary>
