@@ -471,10 +471,11 @@ public class MenuOptionsController : MonoBehaviour
     /// </summary>
     void SetPresetQuality()
     {
+        buttonSave.interactable = true;
+
         // A manual change to any video control means the settings no longer match a named preset,
         // so the preset falls back to index 0. While a preset is being applied, changingPreset
         // skips this step so the preset's own control writes leave it alone.
-        buttonSave.interactable = true;
         if (!changingPreset)
         {
             configData.PresetQuality = 0;
