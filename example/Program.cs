@@ -40,6 +40,9 @@ public static class Program
 
 	private static string Run(string command, string argument)
 	{
+		// What acts on the scene or shows it comes after the due Start calls, as input in Unity.
+		if (command != "wait" && command != "key")
+			Host.StartDue();
 		switch (command)
 		{
 			case "wait":
@@ -162,7 +165,7 @@ public static class Program
 		if (value is Dropdown.OptionData)
 			return ((Dropdown.OptionData)value).text;
 		// The game's own records, such as a saved item, show their properties.
-		if (value != null && value.GetType().Assembly == typeof(AutoSave).Assembly && value.GetType().GetMethod("ToString").DeclaringType == typeof(object))
+		if (value != null && value.GetType().Assembly == typeof(AutoSave).Assembly && value.GetType().GetMethod("ToString", Type.EmptyTypes).DeclaringType == typeof(object))
 			return "{" + string.Join(", ", value.GetType().GetProperties().Select(p => p.Name + "=" + Format(p.GetValue(value)))) + "}";
 		return value == null ? "null" : value.ToString();
 	}
