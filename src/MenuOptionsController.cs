@@ -368,6 +368,11 @@ public class MenuOptionsController : MonoBehaviour
             case ShadowQuality.All: shadow.value = 2; break;
         }
         shadow.RefreshShownValue();
+        // As in SetShadow, which is not listening yet at Start: shadows off lock their four controls.
+        shadowCascades.interactable = shadow.value > 0;
+        shadowDistance.interactable = shadowCascades.interactable;
+        shadowProjection.interactable = shadowCascades.interactable;
+        shadowResolution.interactable = shadowCascades.interactable;
         switch (configData.ShadowResolution)
         {
             case ShadowResolution.Low: shadowResolution.value = 0; break;

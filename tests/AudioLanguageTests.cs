@@ -67,6 +67,8 @@ public class AudioLanguageTests : GameTest
 		Assert.Equal("Button_Enter", slots[1].clip.name);
 		Assert.Equal(0.4f, slots[1].volume);
 		Assert.True(slots[1].ignoreListenerVolume);
+		Audio().PlayUISFX("Button_Select", 1);
+		Assert.Equal(1f, slots[1].volume);
 
 		Assert.Throws<InvalidOperationException>(() => Audio().PlayUISFX("Missing"));
 		Assert.Throws<IndexOutOfRangeException>(() => Audio().PlayUISFX("Button_Enter", 2));

@@ -83,15 +83,11 @@ public class HelperTests : GameTest
 		Assert.All(near, p => Assert.Equal(3f, p.y));
 		Assert.All(near, p => Assert.InRange(Vector3.Distance(p, a.transform.position), 0f, 4f));
 
-		// A point nearer than the distance to the one before is pushed off along x and z alike, by
-		// that distance: whatever the draw, it ends no lower on x or z than the one before. Only a
-		// point drawn 1000 or more from the one before stays near the centre.
+		// A point nearer than the distance to the one before is pushed off from it to that distance.
 		List<Vector3> pushed = ScriptUtilities.GetRandomPositionsAroundTransform(a.transform, 50, 4, 1000f);
 		Assert.InRange(Vector3.Distance(pushed[0], a.transform.position), 0f, 4f);
-		Assert.All(pushed, p => Assert.InRange((p.x - 10f) - (p.z - 10f), -5.66f, 5.66f));
 		for (int i = 1; i < pushed.Count; i++)
-			if (Vector3.Distance(pushed[i - 1], a.transform.position) < 996f || Vector3.Distance(pushed[i], a.transform.position) > 4f)
-				Assert.True(pushed[i].x >= pushed[i - 1].x - 0.01f && pushed[i].z >= pushed[i - 1].z - 0.01f, "point " + i);
+			Assert.True(Vector3.Distance(pushed[i], pushed[i - 1]) >= 999.9f, "point " + i);
 	}
 
 	[Fact]

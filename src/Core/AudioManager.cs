@@ -118,7 +118,7 @@ namespace Core
 
 		public void StartPlaylist()
 		{
-			if (!this.playing)
+			if (!this.playing && this.playlist.Length > 0)
 			{
 				// Stopping the source makes the next Update move the playlist on.
 				this.audioSourceMusic.Stop();
@@ -201,6 +201,8 @@ namespace Core
 			// Throws when no entry has the given id.
 			this.audioSourceSFX[index].clip = this.sfxList.First((i) => i.ID.Equals(id)).AudioClip;
 			this.audioSourceSFX[index].ignoreListenerVolume = false;
+			// Full volume, so only the listener volume counts, whatever the slot last played at.
+			this.audioSourceSFX[index].volume = 1;
 			this.audioSourceSFX[index].Play();
 		}
 

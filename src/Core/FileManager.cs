@@ -128,8 +128,6 @@ namespace Core
                 {
                     LogManager.AddError(e);
                     tries--;
-                    // A partly written file is removed so a later Load does not read it.
-                    File.Delete(file);
                 }
                 finally
                 {
@@ -137,6 +135,9 @@ namespace Core
                         cryptStream.Close();
                     if (fileStream != null)
                         fileStream.Close();
+                    // A partly written file is removed, once closed, so a later Load does not read it.
+                    if (tries > -10)
+                        File.Delete(file);
                 }
             }
 

@@ -55,7 +55,7 @@ namespace UltimateSurvival
 					float distanceBetPoint = Vector3.Distance (pos, positions [i - 1]);
 					if (distanceBetPoint < distanceBtwPoints)
 					{
-						pos += new Vector3 (distanceBetPoint, 0, distanceBetPoint);
+						pos += (pos - positions [i - 1]).normalized * (distanceBtwPoints - distanceBetPoint);
 					}
 				}
 					
