@@ -113,7 +113,7 @@ public class MenuOptionsController : MonoBehaviour
 
         configData = FindObjectOfType<ConfigData>();
         // AudioManager is expected on the same GameObject as ConfigData.
-        audioManager = ((Component)configData).gameObject.GetComponent<AudioManager>();
+        audioManager = configData.gameObject.GetComponent<AudioManager>();
 
         timeResolution.text = string.Empty;
         // Starts with no pending resolution confirmation, so Update does nothing.

@@ -11,7 +11,7 @@ namespace UltimateSurvival
 	{
 		public static Text CreateTextUnder(string name, RectTransform parent, TextAnchor anchor, Vector2 offset) 
 		{
-			Text text = new GameObject (name, new System.Type[] { typeof(Text) }).GetComponent<Text>();
+			Text text = new GameObject (name, typeof(Text)).GetComponent<Text>();
 
 			// Position and scale are set after parenting, so they end up relative to the parent.
 			text.transform.SetParent (parent);
@@ -27,7 +27,7 @@ namespace UltimateSurvival
 
 		public static Image CreateImageUnder(string name, RectTransform parent, Vector2 offset, Vector2 size)
 		{
-			Image image = new GameObject(name, new System.Type[] { typeof(Image) }).GetComponent<Image>();
+			Image image = new GameObject(name, typeof(Image)).GetComponent<Image>();
 
 			image.transform.SetParent(parent);
 			image.transform.localPosition = offset;

@@ -44,7 +44,7 @@ namespace UltimateSurvival
 
 		public IEnumerator<T> GetEnumerator()
 		{
-			return (IEnumerator<T>)m_List.GetEnumerator();
+			return m_List.GetEnumerator();
 		}
 
 		IEnumerator IEnumerable.GetEnumerator()
