@@ -68,7 +68,7 @@ public class AutoSave : MonoBehaviour {
         SavableInvItem invItem;
         ItemData itemData;
         int i;
-        ItemProperty.Float fluof;
+        ItemProperty.Float durability;
 
         for (int j = 0; j < itemsToAdd.Count(); j++)
         {
@@ -85,11 +85,11 @@ public class AutoSave : MonoBehaviour {
                 // Durability is written even if the name lookup failed; CurrentItem is then
                 // whatever the slot already held.
                 if (invItem.Durability != null) {
-                    fluof = items[j].CurrentItem.GetPropertyValue("Durability").Float;
+                    durability = items[j].CurrentItem.GetPropertyValue("Durability").Float;
                     // The property value is copied out, changed and written back, because setting
                     // Current on the copy alone would not reach the item.
-                    fluof.Current = (float)invItem.Durability;
-                    items[j].CurrentItem.GetPropertyValue("Durability").SetValue(ItemProperty.Type.Float, fluof);
+                    durability.Current = (float)invItem.Durability;
+                    items[j].CurrentItem.GetPropertyValue("Durability").SetValue(ItemProperty.Type.Float, durability);
                 }
             }
         }

@@ -136,9 +136,9 @@ namespace Core
 
 				if (this.music.Repeat <= 0)
 				{
-					int num = UnityEngine.Random.Range(0, this.playlist.Length);
-					this.music.AudioClip = this.playlist[num].AudioClip;
-					this.music.Repeat = this.playlist[num].Repeat;
+					int track = UnityEngine.Random.Range(0, this.playlist.Length);
+					this.music.AudioClip = this.playlist[track].AudioClip;
+					this.music.Repeat = this.playlist[track].Repeat;
 				}
 
 				this.audioSourceMusic.clip = this.music.AudioClip;
